@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HitpointCarStatBar : CarStatBar
+{
+	public override void SetForActual(DataProperty dataProperty, int currentValue)
+	{
+		base.SetForActual(dataProperty, currentValue);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MenuCarShowcaseCameraCallback : MonoBehaviour
+{
+	private void AnimationFinished()
+	{
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public static class RatingManager {
+    static bool hasRatedThisSession = false;
+
+    public static void Init() {
+        InitPlugin();
+    }
+
+    public static bool TryShowing() {
+        if (!hasRatedThisSession) {
+            hasRatedThisSession = true;
+            return Show();
+        }
+        return false;
+    }
+
+    static void InitPlugin() {
+        
+    }
+
+    static bool Show() {
+        bool shown = false;
+        shown = RatingAndroid.Show();
+        return shown;
+        
+    }
+    
+}

@@ -1,0 +1,4 @@
+public interface IIntButtonReceiver
+{
+	void ButtonPressed(int id);
+}

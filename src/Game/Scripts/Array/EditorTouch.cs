@@ -1,0 +1,7 @@
+using UnityEngine;
+
+internal struct EditorTouch
+{
+	public Vector2 position;
+	public TouchPhase phase;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FramerateSetter : MonoBehaviour {
+    void Awake() {
+        Application.targetFrameRate = 60;
+    }
+}

@@ -1,0 +1,10 @@
+namespace mset
+{
+	public enum Corner
+	{
+		TopLeft,
+		TopRight,
+		BottomLeft,
+		BottomRight
+	}
+}
