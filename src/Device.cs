@@ -6,6 +6,9 @@ public static class Device
 	private static float screenAspectRaw;
 	
 	private static float uiRange;
+	public const float UIRangeY = 1f;
+	public const float TargetScreenWidthHalf = 16f / 9f;
+	public const float TargetScreenHeightHalf = 1f;
 	
 	private static ScreenRatio screenAspect = ScreenRatio.RatioUnset;
 	

@@ -110,8 +110,8 @@ public class CarDetailsUpgradeGroup : MonoBehaviour
 		secondsToGo = seconds;
 		Tick();
 		
-		ReinvokeRepeating(Tick, 1, 1);
-		Reinvoke(Refresh, secondsToGo + 1);
+		this.ReinvokeRepeating(Tick, 1, 1);
+		this.Reinvoke(Refresh, secondsToGo + 1);
 	}
 	
 	private void Tick()
@@ -125,7 +125,7 @@ public class CarDetailsUpgradeGroup : MonoBehaviour
 	
 	public void StopTicker()
 	{
-		CancelInvoke(Tick);
+		this.CancelInvoke(Tick);
 	}
 	
 	public void SetUpgradeTime(int upgradeSeconds)
@@ -212,7 +212,7 @@ public class CarDetailsUpgradeGroup : MonoBehaviour
 		if(PlayerData.TrySpendingResources(currentPrice))
 		{
 			currentDataProperty.FinishUpgrade();
-			if(currentStatBar.statType == CarStatType.Hitpoints)
+			if(currentStatBar.statType == CarStatType.HitPoints)
 			{
 				parent.HPUpgradeFinished();
 			}

@@ -109,7 +109,7 @@ public class GameModeDisplay : ScrollListItem
 						"delay", 0.31f,
 						"easetype", iTween.EaseType.easeInSine));
 						
-				Invoke(ShineButtons, 0.25f);
+				this.Invoke(ShineButtons, 0.25f);
 			}
 		}
 	}

@@ -26,6 +26,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
     public ShopPane shopPane = null;
     public OptionsPane optionsPane = null;
 	public AchievementsPane achievPane = null;
+    public GaragePane garagePane = null;
 	
     public Dictionary<PaneType, Pane> panes;
     public PlayerInfoBar playerInfoBar;
@@ -79,6 +80,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
             {PaneType.Shop, shopPane},
             {PaneType.Options, optionsPane},
 			{PaneType.Achievements, achievPane},
+            {PaneType.Garage, garagePane},
         };
 
         foreach (var pane in panes)

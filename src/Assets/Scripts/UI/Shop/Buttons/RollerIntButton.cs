@@ -1,9 +1,5 @@
 using UnityEngine;
 
-public interface IIntButtonReceiver
-{
-    void ButtonPressed(int id);
-}
 
 public class RollerIntButton : Touchable
 {

@@ -1,0 +1,10 @@
+namespace System.Text
+{
+	public static class StringBuilderExtensions
+	{
+		public static StringBuilder AppendExtended(this StringBuilder builder, IAppendable appendable)
+		{
+			return appendable.AppendTo(builder);
+		}
+	}
+}

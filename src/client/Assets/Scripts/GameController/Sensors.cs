@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Sensors : MonoBehaviour {
+    public Transform proxSensorLeft;
+    public Transform proxSensorRight;
+    public Transform carAxis;
+}
