@@ -11,7 +11,13 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!instanced && m_Material != null) { m_Material = new Material(m_Material) { name = m_Material.name + " (Instance)" }; instanced = true; }
+				if (!instanced)
+				{
+					string n = m_Material == null ? "Default-Material" : m_Material.name;
+					m_Material = m_Material == null ? new Material((Shader)null) : new Material(m_Material);
+					m_Material.name = n + " (Instance)";
+					instanced = true;
+				}
 				return m_Material;
 			}
 			set { m_Material = value; instanced = true; }
@@ -34,7 +40,7 @@ namespace UnityEngine
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public bool orthographic;
-		public float orthographicSize = 5f, fieldOfView = 60f;
+		public float orthographicSize = 5f, fieldOfView = 60f, depth;
 		public static Camera main
 		{
 			get
@@ -63,6 +69,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
+		public bool loop;
 		[System.NonSerialized] bool playing;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = clip != null; }
@@ -72,8 +79,8 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
-		[System.NonSerialized] public string lastTrigger;
-		public void SetTrigger(string name) { lastTrigger = name; }
+		[System.NonSerialized] internal string trigger;
+		public void SetTrigger(string name) { trigger = name; }
 	}
 
 	public class Rigidbody : Component
@@ -90,14 +97,14 @@ namespace UnityEngine
 		internal Collision(Rigidbody other, Vector3 relativeVelocity) { rigidbody = other; this.relativeVelocity = relativeVelocity; }
 		public GameObject gameObject { get { return rigidbody.gameObject; } }
 		public Transform transform { get { return rigidbody.transform; } }
-		public Collider collider { get { return rigidbody.collider; } }
+		public Collider collider { get { return rigidbody.GetComponent<Collider>(); } }
 	}
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Shader shader;
-		public Vector2 mainTextureScale = Vector2.one;
+		public Vector2 mainTextureScale = new Vector2(1, 1);
 		System.Collections.Generic.Dictionary<string, float> floats = new System.Collections.Generic.Dictionary<string, float>();
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source)

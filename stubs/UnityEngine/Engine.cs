@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -85,36 +84,20 @@ namespace UnityEngine
 			if (!got && require) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
-		// Awake and OnEnable of one component that comes alive in an active object.
+		// Awake of a component that comes alive in an active object.
 		internal static void Activate(Component c)
 		{
 			var b = c as Behaviour;
-			if (b == null || b.destroyed) return;
-			if (!b.awoken) { b.awoken = true; Message(b, "Awake"); }
-			if (b.enabled && !b.on && !b.destroyed && b.go.activeInHierarchy) SetOn(b, true);
-		}
-		internal static void SetOn(Behaviour b, bool on)
-		{
-			if (b.on == on) return;
-			b.on = on;
-			Message(b, on ? "OnEnable" : "OnDisable");
+			if (b != null && !b.destroyed && !b.awoken) { b.awoken = true; Message(b, "Awake"); }
 		}
 		static void Activate(GameObject g)
 		{
 			foreach (Component c in g.comps.ToArray()) Activate(c);
 			foreach (Transform t in g.transform.kids.ToArray()) if (t.gameObject.activeSelf) Activate(t.gameObject);
 		}
-		static void Deactivate(GameObject g)
-		{
-			foreach (Component c in g.comps.ToArray()) if (c is Behaviour) SetOn((Behaviour)c, false);
-			foreach (Transform t in g.transform.kids.ToArray()) if (t.gameObject.activeSelf) Deactivate(t.gameObject);
-		}
 		internal static void ActiveChanged(GameObject g, bool was)
 		{
-			if (g.template || g.destroyed) return;
-			bool now = g.activeInHierarchy;
-			if (now && !was) Activate(g);
-			else if (was && !now) Deactivate(g);
+			if (!g.template && !g.destroyed && !was && g.activeInHierarchy) Activate(g);
 		}
 
 		// A built tree (a loaded layout or a copy) joins the scene: Awake runs once the whole tree exists.
@@ -136,7 +119,6 @@ namespace UnityEngine
 			var g = o as GameObject;
 			if (g != null)
 			{
-				if (g.activeInHierarchy && !g.template) Deactivate(g);
 				Kill(g);
 				if (g.transform.parent != null) g.transform.parent.kids.Remove(g.transform);
 				roots.Remove(g);
@@ -145,7 +127,6 @@ namespace UnityEngine
 			else if (o is Component)
 			{
 				var c = (Component)o;
-				if (c is Behaviour) SetOn((Behaviour)c, false);
 				c.go.comps.Remove(c);
 				if (c is Behaviour && ((Behaviour)c).awoken) Message(c, "OnDestroy");
 				c.destroyed = true;
@@ -210,7 +191,6 @@ namespace UnityEngine
 					else if (c is Rigidbody) bodies.Add((Rigidbody)c);
 			foreach (MonoBehaviour b in bs)
 				if (!b.started && Runs(b)) { b.started = true; Message(b, "Start"); }
-			Pass(bs, "FixedUpdate");
 			Collisions(bodies);
 			Pass(bs, "Update");
 			foreach (Inv i in invokes.ToArray())
@@ -222,13 +202,12 @@ namespace UnityEngine
 				Call(i.b, m);
 			}
 			invokes.RemoveAll(i => i.dead);
-			Routines(false);
+			Routines();
 			Pass(bs, "LateUpdate");
 			Pass(bs, "OnGUI");
 			foreach (AsyncOperation op in loads.ToArray())
 				if (++op.frames < 5) op.progress = op.frames * 0.2f;
 				else { loads.Remove(op); LoadLevel(op.level); op.progress = 1f; op.isDone = true; }
-			Routines(true);
 			foreach (var d in destroyQueue.ToArray())
 				if (d.Value <= time + 1e-5) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 			if (pendingLevel != null) { string l = pendingLevel; pendingLevel = null; LoadLevel(l); }
@@ -236,22 +215,20 @@ namespace UnityEngine
 			inFrame = false;
 		}
 
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
 			object w = c.it.Current;
-			if (w is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame) return false;
 			if (w is WaitForSeconds) return time + 1e-5 >= c.until;
 			if (w is Coroutine) return ((Coroutine)w).done;
 			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			return true;
 		}
-		static void Routines(bool endOfFrame)
+		static void Routines()
 		{
 			foreach (Coroutine c in routines.ToArray())
 			{
 				if (!c.done && (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy)) c.done = true;
-				if (!c.done && Ready(c, endOfFrame)) Step(c);
+				if (!c.done && Ready(c)) Step(c);
 			}
 			routines.RemoveAll(c => c.done);
 		}

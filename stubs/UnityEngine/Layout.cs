@@ -23,16 +23,15 @@ namespace UnityEngine
 			var roots = new List<GameObject>();
 			var fields = new List<(Component, JsonElement, GameObject)>();
 			foreach (JsonElement e in doc.ValueKind == JsonValueKind.Array ? doc.EnumerateArray().ToArray() : new[] { doc })
-			{
 				roots.Add(Build(e, null, fields, null));
-			}
 			foreach (var (c, json, root) in fields)
 				foreach (JsonProperty p in json.EnumerateObject())
 				{
 					Type t;
 					Action<object> set = Member(c, p.Name, out t);
 					if (set == null) Debug.LogError("Layout " + Path.GetFileName(file) + ": " + c.GetType().Name + " has no field " + p.Name);
-					else set(Value(p.Value, t, root, roots));
+					else try { set(Value(p.Value, t, root, roots)); }
+						catch (Exception e) { Debug.LogError("Layout " + Path.GetFileName(file) + ": " + c.GetType().Name + "." + p.Name + ": " + e.Message); }
 				}
 			if (live) foreach (GameObject g in roots) Engine.MakeLive(g);
 			return roots;
@@ -67,9 +66,14 @@ namespace UnityEngine
 			Type t;
 			if (types.TryGetValue(name, out t)) return t;
 			try { Assembly.Load("Assembly-CSharp"); } catch (Exception) { }
-			t = typeof(Object).Assembly.GetTypes().Concat(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()))
+			t = typeof(Object).Assembly.GetTypes().Concat(AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types))
 				.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
 			return types[name] = t;
+		}
+		static IEnumerable<Type> Types(Assembly a)
+		{
+			try { return a.GetTypes(); }
+			catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
 		}
 
 		// A setter for a field (private ones too) or a public settable property, and its type.

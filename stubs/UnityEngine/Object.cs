@@ -24,6 +24,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject g = original as GameObject ?? (original as Component)?.gameObject;
 			if (g == null)
 			{
@@ -130,13 +131,8 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool m_Enabled = true;
-		[NonSerialized] internal bool awoken, on, started;
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { if (m_Enabled != value) { m_Enabled = value; if (awoken && !go.template && go.activeInHierarchy) Engine.SetOn(this, value); } }
-		}
+		public bool enabled = true;
+		[NonSerialized] internal bool awoken, started;
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -67,7 +67,7 @@ namespace UnityEngine
 		static Dictionary<string, string> prefs = new Dictionary<string, string>();
 		static string File_ { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 		internal static void Reload() { prefs = File.Exists(File_) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(File_)) : new Dictionary<string, string>(); }
-		public static void Save() { File.WriteAllText(File_, JsonSerializer.Serialize(prefs)); }
+		public static void Save() { if (Application.persistentDataPath != "") File.WriteAllText(File_, JsonSerializer.Serialize(prefs)); }
 		static string Get(string key, char kind) { string v; return prefs.TryGetValue(key, out v) && v[0] == kind ? v.Substring(2) : null; }
 		static void Set(string key, char kind, string value) { prefs[key] = kind + ":" + value; Save(); }
 		public static int GetInt(string key, int defaultValue = 0) { string v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v); }
