@@ -23,7 +23,10 @@ static class Program
 			string arg = parts.Length > 1 ? parts[1] : "";
 			switch (parts[0])
 			{
-				case "tap": Host.Tap(arg); break;
+				case "tap":
+					if (Host.Find(arg) == null) { Console.WriteLine("no object " + arg); continue; }
+					Host.Tap(arg);
+					break;
 				case "back": Host.PressEscape(); break;
 				case "wait": Host.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "gui": Host.ClickGui(arg); break;

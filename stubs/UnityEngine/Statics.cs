@@ -15,7 +15,7 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
@@ -116,7 +116,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<string> shown = new List<string>();
 		internal static string clicked;
-		public static Color color = Color.white;
 		public static bool Button(Rect position, string text) { shown.Add(text); return text == clicked; }
 		public static void Box(Rect position, string text) { shown.Add(text); }
 		public static string TextField(Rect position, string text) { shown.Add(text); return text; }
