@@ -33,7 +33,7 @@ static class Program
 				case "quit": return;
 				default: Console.WriteLine("commands: tap <object path>, back, wait <seconds>, gui <label>, quit"); continue;
 			}
-			Host.RunSeconds(0.5f);
+			Host.RunSeconds(1f);
 			Console.WriteLine("--");
 			Console.WriteLine(Host.ScreenText());
 		}

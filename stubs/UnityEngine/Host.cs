@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -57,16 +58,24 @@ namespace UnityEngine
 		public static void SetTilt(Vector3 acceleration) { Input.acceleration = acceleration; }
 		public static void SetConnected(bool connected) { Application.internetReachability = connected ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 
+		/// <summary>A live object by its path of names from its root; "Name[n]" takes the n-th (from 0) of same-named siblings.</summary>
 		public static GameObject Find(string path)
 		{
-			string[] parts = path.Split(new[] { '/' }, 2);
-			foreach (GameObject r in Engine.roots)
-				if (r.name == parts[0])
-				{
-					Transform t = parts.Length == 1 ? r.transform : r.transform.Find(parts[1]);
-					if (t != null) return t.gameObject;
-				}
-			return null;
+			List<Transform> level = new List<Transform>();
+			foreach (GameObject r in Engine.roots) level.Add(r.transform);
+			Transform found = null;
+			foreach (string part in path.Split('/'))
+			{
+				int index = 0;
+				string name = part;
+				int bracket = part.LastIndexOf('[');
+				if (bracket > 0 && part.EndsWith("]")) { name = part.Substring(0, bracket); index = int.Parse(part.Substring(bracket + 1, part.Length - bracket - 2)); }
+				found = level.FindAll(t => t.name == name).ElementAtOrDefault(index);
+				if (found == null) return null;
+				level = new List<Transform>();
+				foreach (Transform child in found) level.Add(child);
+			}
+			return found.gameObject;
 		}
 
 		public static List<string> Screen()
@@ -81,6 +90,12 @@ namespace UnityEngine
 			return lines;
 		}
 		public static string ScreenText() { return string.Join("\n", Screen()); }
-		static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+		static string PathOf(Transform t)
+		{
+			if (t.parent == null) return t.name;
+			int index = 0;
+			foreach (Transform sibling in t.parent) { if (sibling == t) break; if (sibling.name == t.name) index++; }
+			return PathOf(t.parent) + "/" + t.name + (index > 0 ? "[" + index + "]" : "");
+		}
 	}
 }

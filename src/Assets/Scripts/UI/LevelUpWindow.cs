@@ -14,6 +14,11 @@ public class LevelUpWindow : Window
 
     void PlayerDataChanged()
     {
+        if (this == null)
+        {
+            PlayerData.ChangedEvent -= PlayerDataChanged;
+            return;
+        }
         if (PlayerData.Level > lastLevel)
         {
             levelDisplay.text = (PlayerData.Level + 1).ToString();

@@ -136,10 +136,10 @@ public class GameController : MonoBehaviour, IEscapeBackable {
     }
 
     public void CarDestroyed(int id) {
-        if(!raceFinished && states[id] == RacerState.Racing) {
+        if(!raceFinished && states[id] == RacerState.Racing && (race.raceType == RaceType.Destruction || race.raceType == RaceType.Duel)) {
             DropOut(id, RacerState.Destroyed);
 
-            if(id > 0 && race.raceType != RaceType.Elimination && Count(RacerState.Destroyed) == cars.Length - 1)
+            if(id > 0 && Count(RacerState.Destroyed) == cars.Length - 1)
                 SetState(0, RacerState.Finished);
         }
     }
