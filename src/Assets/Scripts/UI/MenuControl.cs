@@ -339,6 +339,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
     public void ShowCarDetails(CarData car)
     {
         chosenCar = car;
+        carDatas.LastChosen = car;
         carDetailsPane.LoadCarDetails(chosenCar, CarDetailFlow.Garage);
         ShowPane(PaneType.CarDetails, true);
     }
@@ -486,7 +487,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
     {
         if (inputEnabled)
         {
-            GoBack();
+            paneStack.Peek().EscapeButtonAction();
         }
     }
 

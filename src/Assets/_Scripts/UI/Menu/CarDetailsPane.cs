@@ -164,7 +164,7 @@ public class CarDetailsPane : Pane {
 	}
 
 	public void ConfirmRepair(){
-		if(PlayerData.CanSpendResources(carData.GetRepairPrice())){
+		if(PlayerData.TrySpendingResources(carData.GetRepairPrice())){
 			carData.StartRepair();
 			Refresh();
 		}
