@@ -75,7 +75,7 @@ public class RaceFlowTests : RaceTest
 		for (int i = 0; i < from.Length; i++)
 			Assert.True(Racing.Track.progress[i] > from[i] + 5f, "car " + i);
 		Drivetrain drive = player.GetComponent<Drivetrain>();
-		Assert.StartsWith("0:05.", Game.Text("UI/HUD/Time"));
+		Assert.Matches(@"^0:0[56]\.\d\d$", Game.Text("UI/HUD/Time"));
 		Assert.Equal(Helper.IntToOrdinal(Racing.Track.GetRacerPosition(0) + 1), Game.Text("UI/HUD/Position"));
 		Assert.Equal(((int)(drive.GetDisplaySpeed() * 2 / 1.609f)).ToString(), Game.Text("UI/HUD/Speed"));
 

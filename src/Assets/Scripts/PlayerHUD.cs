@@ -153,6 +153,6 @@ public class PlayerHUD : MonoBehaviour
 
     public void RacerEliminated(int racerID)
     {
-
+        raceProgressBar.RemoveRacer(racerID);
     }
 }
