@@ -161,6 +161,7 @@ public class MenuCareerTests : MenuTestBase
 		MenuGame.Race(GameMode.Classic, 0);
 		Assert.True(Game.Shows("Menu/Results/Congrats"));
 		MenuGame.Tap("Menu/Results/Continue");
+		Assert.True(Game.Shows("Menu/LevelUpWindow"));
 		Assert.Equal("2", Game.Text("Menu/LevelUpWindow/Level"));
 		Assert.Equal("2", Game.Text("Menu/InfoBar/Level"));
 		Assert.Equal("1000", Game.Text(Modes + "[2]/Price/Amount"));
