@@ -87,6 +87,8 @@ public class MenuCareerTests : MenuTestBase
 		MenuGame.Tap(MenuGame.Spend + "/Ok");
 		Assert.Equal(0, PlayerData.Vip);
 		Assert.False(Game.Shows(Maps + "/Cooldown"));
+		MenuGame.Map(GameMode.Classic, "1").parent.Load();
+		Assert.False(MenuGame.Map(GameMode.Classic, "1").HasCooldown);
 		MenuGame.Tap(Maps + "/Name");
 		Assert.True(Game.Shows("Menu/CarDetails/Buttons/Play"));
 		MenuGame.Tap("Menu/CarDetails/TopBar/Back");
@@ -134,6 +136,7 @@ public class MenuCareerTests : MenuTestBase
 		Assert.False(Game.Shows("Menu/Results/Congrats"));
 		Assert.False(Game.Shows("Menu/InfoBar/Shop"));
 		MenuGame.Tap("Menu/Results/Continue");
+		Assert.True(Game.Shows("Menu/InfoBar/Shop"));
 		Assert.Equal(350, PlayerData.Gold);
 		Assert.Equal(50, PlayerData.Xp);
 		Assert.Equal(GoalTrophy.Silver, map.goal.GetTrophy());
@@ -162,6 +165,7 @@ public class MenuCareerTests : MenuTestBase
 		Assert.True(Game.Shows("Menu/Results/Congrats"));
 		MenuGame.Tap("Menu/Results/Continue");
 		Assert.True(Game.Shows("Menu/LevelUpWindow"));
+		Assert.True(DataManager.Instance.achievementManager.achievements[5].completed);
 		Assert.Equal("2", Game.Text("Menu/LevelUpWindow/Level"));
 		Assert.Equal("2", Game.Text("Menu/InfoBar/Level"));
 		Assert.Equal("1000", Game.Text(Modes + "[2]/Price/Amount"));
@@ -170,6 +174,9 @@ public class MenuCareerTests : MenuTestBase
 		Assert.False(Game.Shows("Menu/LevelUpWindow"));
 		Assert.Equal("0%", Game.Text(Modes + "[2]/Status/Percent"));
 		Assert.True(MenuGame.Car(1).IsUnlocked);
+		PlayerData.AddGold(1); // a later change without a new level shows no window
+		Host.RunFrames(1);
+		Assert.False(Game.Shows("Menu/LevelUpWindow"));
 		Game.NoErrors();
 	}
 }

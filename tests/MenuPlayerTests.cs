@@ -69,10 +69,12 @@ public class MenuPlayerTests : MenuTestBase
 		Host.RunSeconds(1f);
 		Assert.Equal(500000, PlayerData.Gold);
 		Assert.Equal("Small Gold Pack", Game.Text("Menu/Shop/Purchased/Name"));
+		Assert.Equal("500000", Game.Text("Menu/Shop/Purchased/Amount"));
 		MenuGame.Tap("Menu/Shop/TopBar/Back");
 		Assert.False(Game.Shows("Menu/Shop/Purchased"));
 		MenuGame.Tap("Menu/Shop/TopBar/Back");
 		Assert.True(Game.Shows("Menu/Main/Play"));
+		Assert.True(Game.Shows("Menu/InfoBar/Shop"));
 		Game.NoErrors();
 	}
 

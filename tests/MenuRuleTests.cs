@@ -122,6 +122,7 @@ public class MenuRuleTests : MenuTestBase
 		mode.maps[0].CompleteGoal(2);
 		mode.maps[0].StartCooldown();
 		DataManager.Instance.achievementManager.IncrementNoDamageRaces();
+		DataManager.Instance.achievementManager.MarkRewardsClaimed();
 
 		Host.Start("Menu", Application.persistentDataPath);
 		PlayerData.Reset();
@@ -132,7 +133,7 @@ public class MenuRuleTests : MenuTestBase
 		mode.maps[1].isUnlocked = false;
 		mode.maps[0].ClearCooldown();
 		mode.maps[0].goal.steps[1].completed = false;
-		Achievement(AchievementID.RacesWithoutDamage1).completed = false;
+		Achievement(AchievementID.RacesWithoutDamage1).completed = Achievement(AchievementID.RacesWithoutDamage1).rewardClaimed = false;
 
 		PlayerData.Load();
 		cars.LoadAll();
@@ -150,5 +151,6 @@ public class MenuRuleTests : MenuTestBase
 		Assert.True(mode.maps[0].HasCooldown);
 		Assert.Equal(GoalTrophy.Silver, mode.maps[0].goal.GetTrophy());
 		Assert.True(Achievement(AchievementID.RacesWithoutDamage1).completed);
+		Assert.True(Achievement(AchievementID.RacesWithoutDamage1).rewardClaimed);
 	}
 }

@@ -55,6 +55,7 @@ public class RaceFlowTests : RaceTest
 		Assert.Equal("4th", Game.Text("UI/HUD/Position"));
 		Assert.Equal("1/2", Game.Text("UI/HUD/Lap"));
 		Assert.Equal("MPH", Game.Text("UI/HUD/Speed/Units"));
+		Assert.True(Game.Shows("UI/Controls/Left") && Game.Shows("UI/Controls/Right"));
 		Host.RunSeconds(2f);
 		Assert.Equal("1", Game.Text("UI/Countdown"));
 		Assert.False(GameController.instance.raceStarted);
@@ -78,6 +79,17 @@ public class RaceFlowTests : RaceTest
 		Assert.Matches(@"^0:0[56]\.\d\d$", Game.Text("UI/HUD/Time"));
 		Assert.Equal(Helper.IntToOrdinal(Racing.Track.GetRacerPosition(0) + 1), Game.Text("UI/HUD/Position"));
 		Assert.Equal(((int)(drive.GetDisplaySpeed() * 2 / 1.609f)).ToString(), Game.Text("UI/HUD/Speed"));
+		Assert.True(Host.Find("UI/HUD/ProgressBar/M0").transform.localPosition.x > 0f);
+		Assert.False(Game.Shows("UI/Countdown"));
+
+		// The right button steers the car off the middle of the road
+		SteerButton right = Host.Find("UI/Controls/Right").GetComponent<SteerButton>();
+		right.pressed = true;
+		Host.RunSeconds(0.5f);
+		right.pressed = false;
+		Transform middle = new GameObject("Middle").transform;
+		Racing.Track.Place(middle, Racing.Track.progress[0], 0f);
+		Assert.True(Vector3.Distance(middle.position, player.transform.position) > 1f);
 
 		// A swipe fires a nitro tank, faster than the car's own top speed
 		int tanks = int.Parse(Game.Text("UI/HUD/Nitro"));
@@ -136,10 +148,14 @@ public class RaceFlowTests : RaceTest
 		Host.RunFrames(1);
 		Assert.Equal(Racing.Outcome(), Game.Text("UI/Finished/Text"));
 		Assert.False(Game.Shows("UI/HUD"));
+		Host.PressEscape();
+		Assert.False(Game.Shows("UI/PauseWindow"));
 		Assert.All(Racing.Race.racerResults, r => Assert.True(r.IsSet()));
 		Assert.True(mode != GameMode.Classic || Racing.Track.GetLap(0) >= 2, "a classic race ends on the player's last lap");
 		Game.Tap("UI/Finished/Menu", 2f);
 		Assert.True(Game.Shows("Menu/Results"));
+		if (mode == GameMode.Checkpoints)
+			Assert.Equal(Racing.Race.racerResults[0].otherGoalCount + " 6", Game.Text("Menu/Results/Racer0/Status") + " " + Game.Text("Menu/Results/GoalTiers/Gold"));
 		Game.NoErrors();
 	}
 }

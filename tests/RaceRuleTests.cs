@@ -88,6 +88,25 @@ public class RaceRuleTests : RaceTest
 	}
 
 	[Fact]
+	public void WreckingTheLastOpponentEndsTheDestruction()
+	{
+		Racing.Load(GameMode.Destruction, Racing.Car(0), Racing.Car(1, hitpoints: 5));
+		Racing.StallUntilCrash(1);
+		Host.RunFrames(1);
+		Assert.Equal("1st place", Game.Text("UI/Finished/Text"));
+		Assert.True(Racing.Race.racerResults[1].destroyed);
+	}
+
+	[Fact]
+	public void FasterOpponentFinishesTheDuelAheadOfThePlayer()
+	{
+		Racing.Load(GameMode.Duel, Racing.Car(0), Racing.Car(1, speed: 1.5f));
+		Racing.ToEnd();
+		Assert.Equal("2nd place", Game.Text("UI/Finished/Text"));
+		Assert.Equal(1, Racing.Race.racerResults[0].racerID);
+	}
+
+	[Fact]
 	public void EliminationDropsTheLastCarEveryIntervalUntilThePlayerIsAlone()
 	{
 		Racing.Load(GameMode.Elimination, Racing.Car(0, speed: 3f), Racing.Car(1), Racing.Car(2), Racing.Car(0));
