@@ -19,19 +19,21 @@ public class RaceResumeTests
 		string data = Game.NewDataFolder();
 		string first = Play(player, data, "wait 5\ntap Menu/Main/Settings\ntap Menu/Options/Units\ntap Menu/Options/TopBar/Back\n"
 			+ ToCarDetails + "tap Menu/CarDetails/Buttons/Play\n" + string.Concat(Enumerable.Repeat("wait 1\n", 40))
-			+ "tap UI/Finished/Menu\nwait 2\ntap Menu/Results/Continue\nwait 2\nquit\n");
+			+ "tap UI/Finished/Menu\nwait 2\ntap Menu/Results/Continue\nwait 2\nback\nback\ntap Menu/Main/Garage\n"
+			+ "tap Menu/Garage/List/GarageCarDisplay(Clone)[1]/Name\ntap Menu/CarDetails/Buttons/Unlock\ntap PopupSpend(Clone)/Ok\nquit\n");
 		Assert.Contains("Menu/CarDetails/Stats/HitPoints: 100/100", first);
 		Assert.Contains("UI/Finished/Text: ", first);
 		string hitpoints = first.Split('\n').Last(l => l.StartsWith("UI/HUD/Hitpoints: ")).Substring(18);
 		Assert.NotEqual("100", hitpoints);
 		string gold = first.Split('\n').Last(l => l.StartsWith("Menu/InfoBar/Gold: "));
-		Assert.NotEqual("Menu/InfoBar/Gold: 0", gold);
+		Assert.Equal("Menu/InfoBar/Gold: 48 000", gold); // 2000 spent on the Racer after the race
 
 		// The played map now cools down: the garage leads to the car
 		string second = Play(player, data, "wait 5\ntap Menu/Main/Settings\ntap Menu/Options/TopBar/Back\n"
 			+ "tap Menu/Main/Garage\ntap Menu/Garage/List/GarageCarDisplay(Clone)/Name\nquit\n");
 		Assert.Contains(gold + "\n", second);
 		Assert.Contains("Menu/Options/Units: MPH\n", second);
+		Assert.Contains("GarageCarDisplay(Clone)[1]/Status: For sale\n", second);
 		Assert.Contains("Menu/CarDetails/Stats/HitPoints: " + hitpoints + "/100", second);
 	}
 

@@ -134,6 +134,7 @@ public static class PlayerData
         if (Gold >= goldToSpend)
         {
             Gold -= goldToSpend;
+            Save();
             ChangedEvent.Fire();
             return true;
         }
@@ -149,6 +150,7 @@ public static class PlayerData
         if (Vip >= vipToSpend)
         {
             Vip -= vipToSpend;
+            Save();
             ChangedEvent.Fire();
             return true;
         }
@@ -173,6 +175,7 @@ public static class PlayerData
         {
             Vip -= vipToSpend;
             Gold -= goldToSpend;
+            Save();
             ChangedEvent.Fire();
             return true;
         }
