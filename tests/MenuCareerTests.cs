@@ -145,6 +145,10 @@ public class MenuCareerTests : MenuTestBase
 		Assert.True(DataManager.Instance.achievementManager.achievements[0].completed);
 		Assert.False(RatingManager.TryShowing());
 		Assert.False(Game.Shows("Menu/LevelUpWindow"));
+		MenuGame.Tap("Menu/Maps/TopBar/Back");
+		Assert.Equal("34%", Game.Text(Modes + "/Status/Percent"));
+		MenuGame.Tap("Menu/Modes/Chapters");
+		Assert.Equal("7%", Game.Text("Menu/Chapters/List/Chapter1/Completion"));
 		Game.NoErrors();
 	}
 

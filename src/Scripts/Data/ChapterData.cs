@@ -50,7 +50,7 @@ public class ChapterData : MonoBehaviour
         }
 
         // raw percentage / factor * full percentage
-        percentComplete = Mathf.RoundToInt((float)percentComplete / (float)gameModesByType.Count * 100f);
+        percentComplete = Mathf.RoundToInt((float)percentComplete / (float)gameModesByType.Count);
     }
 
     public int ModeCount

@@ -31,7 +31,7 @@ public class ChapterDataManager : MonoBehaviour
     {
         foreach (ChapterData cap in chapters)
         {
-            cap.Refresh();
+            cap.CalcPercent();
         }
 
         for (int i = 1; i < chapters.Length; i++)

@@ -21,7 +21,13 @@ public class ChapterPane : Pane {
 		base.Init();
 	}
 
+	protected override void WillShow(){
+		base.WillShow ();
+		Refresh();
+	}
+
 	public override void Refresh(){
+		chapterDatas.Refresh();
 		for(int i = 0; i<chapterDatas.Count; i++){
 			chapterDisplays[i].Refresh();
 		}
