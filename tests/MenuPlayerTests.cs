@@ -18,6 +18,9 @@ public class MenuPlayerTests : MenuTestBase
 		Assert.Equal("Immersive", Game.Text("Menu/Options/Camera"));
 		Assert.Equal("Buttons", Game.Text("Menu/Options/Steering"));
 		Assert.Equal("MPH", Game.Text("Menu/Options/Units"));
+		Host.SetTilt(Vector3.zero); // a device that can tilt steers by it, until a start without it
+		MenuGame.Tap("Menu/Options/Steering");
+		Assert.Equal("Tilt", Game.Text("Menu/Options/Steering"));
 		MenuGame.Tap("Menu/Options/TopBar/Back");
 		Assert.True(Game.Shows("Menu/Main/Play"));
 		Options.Reset();

@@ -82,22 +82,16 @@ public class RaceFlowTests : RaceTest
 		Assert.True(Host.Find("UI/HUD/ProgressBar/M0").transform.localPosition.x > 0f);
 		Assert.False(Game.Shows("UI/Countdown"));
 
-		// The right button steers the car off the middle of the road
-		SteerButton right = Host.Find("UI/Controls/Right").GetComponent<SteerButton>();
-		right.pressed = true;
-		Host.RunSeconds(0.5f);
-		right.pressed = false;
-		Transform middle = new GameObject("Middle").transform;
-		Racing.Track.Place(middle, Racing.Track.progress[0], 0f);
-		Assert.True(Vector3.Distance(middle.position, player.transform.position) > 1f);
+		// Held, the right and the left buttons steer the car to either side of its line
+		Host.Hold("UI/Controls/Right", 1f);
+		Assert.True(Racing.Side(0) > 1f);
+		Host.Hold("UI/Controls/Left", 1f);
+		Assert.True(Racing.Side(0) < -1f);
 
-		// A swipe fires a nitro tank, faster than the car's own top speed
+		// A swipe up fires a nitro tank, faster than the car's own top speed
 		int tanks = int.Parse(Game.Text("UI/HUD/Nitro"));
-		SwipeControl swipe = Host.Find("UI/Controls/Swipe").GetComponent<SwipeControl>();
-		swipe.nitro = true;
-		Host.RunFrames(1);
-		swipe.nitro = false;
-		Host.RunSeconds(1f);
+		Host.Hold("UI/Controls/Swipe", 0.5f, -0.5f);
+		Host.RunSeconds(0.5f);
 		Assert.Equal((tanks - 1).ToString(), Game.Text("UI/HUD/Nitro"));
 		Assert.True(drive.velo > drive.speedLimit);
 

@@ -6,35 +6,24 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using Xunit;
 
-/// <summary>Job 20: a second start of the built player, a new process on the same data folder, resumes the saved game.</summary>
+/// <summary>Job 20: a second start of the built player, a new process on the same data folder, resumes the saved game.
+/// The player runs in real time, so its sessions stay short: a race's saved results are tested in-process.</summary>
 public class RaceResumeTests
 {
-	const string ToCarDetails = "wait 5\ntap Menu/Main/Play\ntap Menu/Modes/Anchor/List/ModeDisplay(Clone)/Name\n"
-		+ "tap Menu/Maps/Anchor/List/MapDisplay(Clone)/Name\n";
-
 	[Fact]
-	public void SecondStartResumesTheCarDamagedInTheFirst()
+	public void SecondStartResumesTheOptionsAndTheSpendOfTheFirst()
 	{
 		string player = BuildPlayer();
 		string data = Game.NewDataFolder();
-		string first = Play(player, data, "wait 5\ntap Menu/Main/Settings\ntap Menu/Options/Units\ntap Menu/Options/TopBar/Back\n"
-			+ ToCarDetails + "tap Menu/CarDetails/Buttons/Play\n" + string.Concat(Enumerable.Repeat("wait 1\n", 40))
-			+ "tap UI/Finished/Menu\nwait 2\ntap Menu/Results/Continue\nwait 2\nback\nback\ntap Menu/Main/Garage\n"
+		string first = Play(player, data, "tap Menu/Main/Settings\ntap Menu/Options/Units\ntap Menu/Options/TopBar/Back\ntap Menu/Main/Garage\n"
 			+ "tap Menu/Garage/List/GarageCarDisplay(Clone)[1]/Name\ntap Menu/CarDetails/Buttons/Unlock\ntap PopupSpend(Clone)/Ok\nquit\n");
-		Assert.Contains("Menu/CarDetails/Stats/HitPoints: 100/100", first);
-		Assert.Contains("UI/Finished/Text: ", first);
-		string hitpoints = first.Split('\n').Last(l => l.StartsWith("UI/HUD/Hitpoints: ")).Substring(18);
-		Assert.NotEqual("100", hitpoints);
-		string gold = first.Split('\n').Last(l => l.StartsWith("Menu/InfoBar/Gold: "));
-		Assert.Equal("Menu/InfoBar/Gold: 48 000", gold); // 2000 spent on the Racer after the race
+		Assert.Contains("Menu/InfoBar/Gold: 50 000\n", first);
+		Assert.Contains("Menu/CarDetails/Buttons/Buy: Buy\n", first); // the Racer is unlocked: now for sale
 
-		// The played map now cools down: the garage leads to the car
-		string second = Play(player, data, "wait 5\ntap Menu/Main/Settings\ntap Menu/Options/TopBar/Back\n"
-			+ "tap Menu/Main/Garage\ntap Menu/Garage/List/GarageCarDisplay(Clone)/Name\nquit\n");
-		Assert.Contains(gold + "\n", second);
+		string second = Play(player, data, "tap Menu/Main/Settings\ntap Menu/Options/TopBar/Back\ntap Menu/Main/Garage\nquit\n");
+		Assert.Contains("Menu/InfoBar/Gold: 48 000\n", second);
 		Assert.Contains("Menu/Options/Units: MPH\n", second);
 		Assert.Contains("GarageCarDisplay(Clone)[1]/Status: For sale\n", second);
-		Assert.Contains("Menu/CarDetails/Stats/HitPoints: " + hitpoints + "/100", second);
 	}
 
 	/// <summary>Builds the example once into a lasting folder (later builds are incremental), one test run at a time.</summary>

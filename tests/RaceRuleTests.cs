@@ -39,6 +39,19 @@ public class RaceRuleTests : RaceTest
 	}
 
 	[Fact]
+	public void TiltSteersThePlayersCarInPlaceOfTheButtons()
+	{
+		Racing.Menu(GameMode.Classic);
+		Host.SetTilt(new Vector3(0.5f, 0, 0));
+		Options.SteeringMethod = SteeringMethod.Tilt;
+		Racing.Choose(GameMode.Classic);
+		Racing.ToStart();
+		Assert.False(Game.Shows("UI/Controls/Left") || Game.Shows("UI/Controls/Right"));
+		Host.RunSeconds(3f);
+		Assert.True(Racing.Side(0) > 1f);
+	}
+
+	[Fact]
 	public void WreckedCarDrivesOnInAClassicRace()
 	{
 		Racing.Load(GameMode.Classic, Racing.Car(0, hitpoints: 5), Racing.Car(1));
@@ -148,11 +161,11 @@ public class RaceRuleTests : RaceTest
 		Assert.Equal("0/16", Game.Text("UI/HUD/Checkpoints"));
 		Assert.False(Game.Shows("UI/HUD/Position"));
 		Racing.RunUntil(() => Racing.Track.GetPassedCheckpoints(0) == 2);
-		Host.Find("UI/Controls/Swipe").GetComponent<SwipeControl>().brake = true;
 		float passed = Timer.instance.time;
-		Host.RunSeconds(1.5f);
+		Host.Hold("UI/Controls/Swipe", 1.5f, 0.5f); // a swipe down brakes while held
 		Assert.Equal("2/16", Game.Text("UI/HUD/Checkpoints"));
 		Assert.Equal("19", Game.Text("UI/HUD/CheckpointCountdown"));
+		Host.Hold("UI/Controls/Swipe", 19f, 0.5f);
 		Racing.ToEnd();
 		Assert.InRange(Timer.instance.time - passed, 19.9f, 20.1f);
 		Assert.Equal("2 checkpoints", Game.Text("UI/Finished/Text"));

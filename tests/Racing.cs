@@ -82,6 +82,14 @@ public static class Racing
 		return Host.Find("Car" + (index + 1) + "(Clone)").GetComponent<Car>();
 	}
 
+	/// <summary>How far the racer is to the right of its line on the road (left is negative).</summary>
+	public static float Side(int id)
+	{
+		Transform line = new GameObject("Line").transform;
+		Track.Place(line, Track.progress[id], 0f);
+		return Vector3.Dot(Find(id).transform.position - line.position, Find(id).transform.right);
+	}
+
 	public static void RunUntil(Func<bool> done, float seconds = 120f)
 	{
 		for (int frames = 0; !done(); frames++)
@@ -134,6 +142,7 @@ public abstract class RaceTest : IDisposable
 	{
 		RaceData.current = null;
 		Options.SpeedUnits = SpeedDisplayUnits.KPH;
+		Options.SteeringMethod = SteeringMethod.Buttons;
 		if (RaceLoader.instance != null)
 		{
 			RaceLoader.instance.Hide();

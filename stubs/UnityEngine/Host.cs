@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -10,6 +11,10 @@ namespace UnityEngine
 	{
 		public static bool QuitRequested;
 		public static List<string> Errors = new List<string>();
+		/// <summary>Frames keep pace with the real clock, as on a device (the example); off, they run at once (the tests).</summary>
+		public static bool RealTime;
+		static readonly System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
+		static double paced;
 
 		public static void Start(string firstScene, string dataFolder)
 		{
@@ -21,10 +26,20 @@ namespace UnityEngine
 			QuitRequested = false;
 			Engine.loads.Clear();
 			Engine.pendingLevel = null;
+			Input.acceleration = Vector3.zero;
+			SystemInfo.accelerometer = false;
+			clock.Restart();
+			paced = 0;
 			Engine.LoadLevel(firstScene);
 		}
 
-		public static void RunFrames(int count) { for (int i = 0; i < count; i++) Engine.Frame(); }
+		static void Frame()
+		{
+			if (RealTime && paced > clock.Elapsed.TotalSeconds) Thread.Sleep(TimeSpan.FromSeconds(paced - clock.Elapsed.TotalSeconds));
+			paced += Engine.step;
+			Engine.Frame();
+		}
+		public static void RunFrames(int count) { for (int i = 0; i < count; i++) Frame(); }
 		public static void RunSeconds(float seconds) { RunFrames((int)Math.Round(seconds / Engine.step)); }
 
 		public static void Tap(string path)
@@ -35,27 +50,55 @@ namespace UnityEngine
 		}
 		public static void Tap(GameObject go)
 		{
-			Camera cam = Camera.main;
-			Input.mousePosition = cam != null ? cam.WorldToScreenPoint(go.transform.position) : new Vector3(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2, 0);
+			Input.mousePosition = ScreenPoint(go);
 			Engine.atFrameStart = () =>
 			{
 				Engine.Send(go, "OnMouseDown", null, false);
 				Engine.Send(go, "OnMouseUp", null, false);
 			};
-			Engine.Frame();
+			Frame();
+		}
+		static Vector3 ScreenPoint(GameObject go)
+		{
+			Camera cam = Camera.main;
+			return cam != null ? cam.WorldToScreenPoint(go.transform.position) : new Vector3(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2, 0);
+		}
+		/// <summary>A touch on the object held for the given time, its screen point moving by rise (a share of the screen's
+		/// height, up is positive) within its first frames: OnMouseDown, OnMouseDrag each frame it is held, then OnMouseUp.</summary>
+		public static void Hold(string path, float seconds, float rise = 0f)
+		{
+			GameObject g = Find(path);
+			if (g == null) throw new ArgumentException("No object " + path);
+			Hold(g, seconds, rise);
+		}
+		public static void Hold(GameObject go, float seconds, float rise)
+		{
+			Vector3 start = ScreenPoint(go);
+			int frames = (int)Math.Round(seconds / Engine.step);
+			Input.mousePosition = start;
+			Engine.atFrameStart = () => Engine.Send(go, "OnMouseDown", null, false);
+			for (int i = 1; i <= frames; i++)
+			{
+				Frame();
+				Input.mousePosition = start + new Vector3(0, rise * UnityEngine.Screen.height * Math.Min(1f, i / 3f), 0);
+				Engine.atFrameStart = () => Engine.Send(go, "OnMouseDrag", null, false);
+			}
+			Engine.atFrameStart = () => Engine.Send(go, "OnMouseUp", null, false);
+			Frame();
 		}
 		public static void PressEscape()
 		{
 			Engine.atFrameStart = () => Input.keys.Add(KeyCode.Escape);
-			Engine.Frame();
+			Frame();
 		}
 		public static void ClickGui(string label)
 		{
 			GUI.clicked = label;
-			Engine.Frame();
+			Frame();
 			GUI.clicked = null;
 		}
-		public static void SetTilt(Vector3 acceleration) { Input.acceleration = acceleration; }
+		/// <summary>The device's accelerometer reports present from then on, with this value.</summary>
+		public static void SetTilt(Vector3 acceleration) { Input.acceleration = acceleration; SystemInfo.accelerometer = true; }
 		public static void SetConnected(bool connected) { Application.internetReachability = connected ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 
 		/// <summary>A live object by its path of names from its root; "Name[n]" takes the n-th (from 0) of same-named siblings.</summary>

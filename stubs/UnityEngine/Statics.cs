@@ -39,7 +39,8 @@ namespace UnityEngine
 	{
 		public static string deviceModel { get { return "PC"; } }
 		public static bool supportsGyroscope { get { return false; } }
-		public static bool supportsAccelerometer { get { return false; } }
+		internal static bool accelerometer;
+		public static bool supportsAccelerometer { get { return accelerometer; } }
 		public static bool supportsShadows { get { return true; } }
 	}
 
