@@ -97,6 +97,27 @@ public class MenuGarageTests : MenuTestBase
 	}
 
 	[Fact]
+	public void LastUpgradeFinishingOnItsTimerInTheOpenWindowTopsUpHitPointsAndCompletesMechanic()
+	{
+		MenuGame.Start();
+		CarData car = MenuGame.Car(0);
+		foreach (DataProperty p in car.upgradables.Values) p.Load("2|0");
+		System.DateTime end = System.DateTime.Now.AddSeconds(2);
+		car.hitPoints.Load("1|" + end.Ticks);
+		car.SetPlayerHPToMax();
+		MenuGame.Tap("Menu/Main/Garage");
+		MenuGame.Tap("Menu/Garage/List/GarageCarDisplay(Clone)/Name");
+		MenuGame.Tap(Details + "Buttons/Upgrades");
+		Assert.Equal("Skip", Game.Text("Menu/Upgrades/HitPoints/Button"));
+		System.Threading.Thread.Sleep(end - System.DateTime.Now + System.TimeSpan.FromMilliseconds(50));
+		Host.RunSeconds(2f);
+		Assert.Equal("150/150", Game.Text("Menu/Upgrades/HitPoints/Current"));
+		Assert.Equal(150, car.RemainingPlayerHitpoints);
+		Assert.True(DataManager.Instance.achievementManager.achievements[10].completed);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void DamagedCarRepairsForGoldAndTimeOrSkipsWithVip()
 	{
 		MenuGame.Start(gold: 750, vip: 1);

@@ -75,6 +75,8 @@ public class CarDetailsUpgradeGroup : MonoBehaviour
 				if(currentDataProperty.IsUpgradeFinishPending())
 				{
 					currentDataProperty.FinishUpgrade();
+					if(currentStatBar.statType == CarStatType.HitPoints) parent.HPUpgradeFinished();
+					parent.SaveCar();
 					
 					this.Refresh();
 				}
