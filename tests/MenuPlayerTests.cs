@@ -56,6 +56,7 @@ public class MenuPlayerTests : MenuTestBase
 	{
 		MenuGame.Start();
 		MenuGame.Tap("Menu/Main/Shop");
+		Assert.Equal("$0.99", Game.Text("Menu/Shop/GoldPack1/Price"));
 		MenuGame.Tap("Menu/Shop/GoldPack1");
 		Assert.Equal(0, PlayerData.Gold);
 		Assert.False(Game.Shows("Menu/Shop/Purchased"));

@@ -43,11 +43,13 @@ static class Program
 					Host.Hold(words[0], float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture), rise);
 					break;
 				case "tilt": Host.SetTilt(new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 0, 0)); break;
+				case "offline": Host.SetConnected(false); break;
+				case "online": Host.SetConnected(true); break;
 				case "back": Host.PressEscape(); break;
 				case "wait": Host.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "gui": Host.ClickGui(arg); break;
 				case "quit": return;
-				default: Console.WriteLine("commands: tap <object path>, hold <object path> <seconds>, swipe <object path> up|down <seconds>, tilt <x>, back, wait <seconds>, gui <label>, quit"); continue;
+				default: Console.WriteLine("commands: tap <object path>, hold <object path> <seconds>, swipe <object path> up|down <seconds>, tilt <x>, offline, online, back, wait <seconds>, gui <label>, quit"); continue;
 			}
 			Host.RunSeconds(1f);
 			Console.WriteLine("--");

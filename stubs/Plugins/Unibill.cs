@@ -1,7 +1,10 @@
-// Stand-in of the Unibill in-app purchase plug-in: Initialise reports SUCCESS, every purchase is answered unpaid
-// through onPurchaseFailed; only a test's own call to CompletePurchase makes a purchase complete.
+// Stand-in of the Unibill in-app purchase plug-in: Initialise reports SUCCESS, each product's localized price comes
+// from the store's catalogue (UnibillCatalogue.json: id to price), every purchase is answered unpaid through
+// onPurchaseFailed; only a test's own call to CompletePurchase makes a purchase complete.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 public enum UnibillState
 {
@@ -20,10 +23,10 @@ public class PurchasableItem
 	public string Id { get; private set; }
 	public string localizedPriceString { get; private set; }
 
-	public PurchasableItem(string id)
+	public PurchasableItem(string id, string price)
 	{
 		Id = id;
-		localizedPriceString = string.Empty;
+		localizedPriceString = price;
 	}
 }
 
@@ -37,6 +40,8 @@ public static class Unibiller
 	public static UnibillError[] Errors = new UnibillError[0];
 
 	static Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
+	static Dictionary<string, string> catalogue = JsonSerializer.Deserialize<Dictionary<string, string>>(
+		File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "UnibillCatalogue.json")));
 
 	public static void Initialise()
 	{
@@ -47,7 +52,7 @@ public static class Unibiller
 	public static PurchasableItem GetPurchasableItemById(string id)
 	{
 		if (!items.ContainsKey(id))
-			items[id] = new PurchasableItem(id);
+			items[id] = new PurchasableItem(id, catalogue.ContainsKey(id) ? catalogue[id] : string.Empty);
 		return items[id];
 	}
 
