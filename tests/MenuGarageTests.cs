@@ -12,9 +12,9 @@ public class MenuGarageTests : MenuTestBase
 		MenuGame.Tap("Menu/Main/Garage");
 		Assert.Equal("Owned", Game.Text("Menu/Garage/List/GarageCarDisplay(Clone)/Status"));
 		Assert.Equal("Locked", Game.Text("Menu/Garage/List/GarageCarDisplay(Clone)[2]/Status"));
-		MenuGame.Tap("Menu/Garage/List/GarageCarDisplay(Clone)/Name");
+		MenuGame.Tap("Menu/Garage/List/GarageCarDisplay(Clone)[1]/Name");
 		Assert.False(Game.Shows(Details + "Buttons/Play"));
-		MenuGame.Tap(Details + "CarPick/Next");
+		Assert.False(Game.Shows(Details + "NewCar"));
 		MenuGame.Tap(Details + "CarPick/Next");
 		Assert.Equal("Champion", Game.Text(Details + "CarPick/Name"));
 		Assert.Equal("6", Game.Text(Price + "Amount"));

@@ -19,7 +19,7 @@ public class RaceFlowTests : RaceTest
 		foreach (string line in new[] { "Top/MapName: Green Valley", "Top/Laps: 2", "Top/Mode: Classic",
 			"Bottom/Instructions: Get to the finish line first", "Bottom/Bonus/Gold: 50", "Bottom/Bonus/XP: 10", "Bottom/Bonus/HP: 20" })
 			Assert.Contains("RaceLoader(Clone)/" + line + "\n", screen);
-		Assert.Equal(trophy, Host.Find("RaceLoader(Clone)/Bottom/Position").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Contains("RaceLoader(Clone)/Bottom/Position: " + trophy + "\n", screen);
 		Assert.Equal(rewards != null, Game.Shows("RaceLoader(Clone)/Bottom/Rewards"));
 		if (rewards != null)
 			Assert.Equal(rewards, Game.Text("RaceLoader(Clone)/Bottom/Rewards/Gold") + " " + Game.Text("RaceLoader(Clone)/Bottom/Rewards/Vip")
@@ -65,9 +65,10 @@ public class RaceFlowTests : RaceTest
 		// The player runs into a stalled car: the HUD shows the damage
 		Car player = Racing.Find(0);
 		Assert.Equal(0, player.id);
+		int hitpoints = player.hitpoints;
 		Racing.StallUntilCrash(1);
 		Host.RunFrames(1);
-		Assert.True(player.hitpoints < 100);
+		Assert.True(player.hitpoints < hitpoints);
 		Assert.Equal(player.hitpoints.ToString(), Game.Text("UI/HUD/Hitpoints"));
 
 		// Every car drives; the HUD follows the time, the position and the speed in miles

@@ -128,6 +128,8 @@ namespace UnityEngine
 			{
 				var text = g.GetComponent<TextMesh>();
 				if (text != null && !string.IsNullOrEmpty(text.text)) lines.Add(PathOf(g.transform) + ": " + text.text);
+				var sprite = g.GetComponent<SpriteRenderer>();
+				if (sprite != null && sprite.sprite != null) lines.Add(PathOf(g.transform) + ": " + sprite.sprite.name);
 			}
 			foreach (string label in GUI.shown) lines.Add("gui: " + label);
 			return lines;
