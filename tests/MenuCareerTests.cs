@@ -165,6 +165,14 @@ public class MenuCareerTests : MenuTestBase
 	[Fact]
 	public void LevelUpWindowShowsWhenTheClaimRaisesTheLevel()
 	{
+		MenuGame.Start(exp: 90); // before the career is opened
+		DataManager.Instance.achievementManager.achievements[0].completed = true;
+		MenuGame.Tap("Menu/Main/Achievements");
+		MenuGame.Tap("Menu/Achievements/Claim");
+		MenuGame.Tap("Menu/LevelUpWindow/Close");
+		Assert.False(Game.Shows("Menu/LevelUpWindow"));
+		Game.NoErrors();
+
 		MenuGame.Race(GameMode.Classic, 0);
 		Assert.True(Game.Shows("Menu/Results/Congrats"));
 		MenuGame.Tap("Menu/Results/Continue");

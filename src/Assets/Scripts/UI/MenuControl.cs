@@ -289,6 +289,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
         if (chapterDatas.HasDefaultChapter())
         {
             chosenChapter = chapterDatas.Default;
+            gameModePane.Load(chosenChapter);
         }
     }
 
