@@ -48,8 +48,9 @@ static class Program
 				case "back": Host.PressEscape(); break;
 				case "wait": Host.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "gui": Host.ClickGui(arg); break;
+				case "type": Host.Type(arg); break;
 				case "quit": return;
-				default: Console.WriteLine("commands: tap <object path>, hold <object path> <seconds>, swipe <object path> up|down <seconds>, tilt <x>, offline, online, back, wait <seconds>, gui <label>, quit"); continue;
+				default: Console.WriteLine("commands: tap <object path>, hold <object path> <seconds>, swipe <object path> up|down <seconds>, tilt <x>, offline, online, back, wait <seconds>, gui <label>, type <text>, quit"); continue;
 			}
 			Host.RunSeconds(1f);
 			Console.WriteLine("--");

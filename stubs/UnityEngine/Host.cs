@@ -91,11 +91,19 @@ namespace UnityEngine
 			Engine.atFrameStart = () => Input.keys.Add(KeyCode.Escape);
 			Frame();
 		}
+		/// <summary>Clicks the OnGUI button of this label; "\\n" in it stands for a line break, as the screen lists it.</summary>
 		public static void ClickGui(string label)
 		{
-			GUI.clicked = label;
+			GUI.clicked = label.Replace("\\n", "\n");
 			Frame();
 			GUI.clicked = null;
+		}
+		/// <summary>Types this text into the shown OnGUI text field, in place of what it holds.</summary>
+		public static void Type(string text)
+		{
+			GUI.typed = text;
+			Frame();
+			GUI.typed = null;
 		}
 		/// <summary>The device's accelerometer reports present from then on, with this value.</summary>
 		public static void SetTilt(Vector3 acceleration) { Input.acceleration = acceleration; SystemInfo.accelerometer = true; }
@@ -131,7 +139,7 @@ namespace UnityEngine
 				var sprite = g.GetComponent<SpriteRenderer>();
 				if (sprite != null && sprite.sprite != null) lines.Add(PathOf(g.transform) + ": " + sprite.sprite.name);
 			}
-			foreach (string label in GUI.shown) lines.Add("gui: " + label);
+			foreach (string label in GUI.shown) lines.Add("gui: " + label.Replace("\n", "\\n"));
 			return lines;
 		}
 		public static string ScreenText() { return string.Join("\n", Screen()); }

@@ -116,10 +116,10 @@ namespace UnityEngine
 	public static class GUI
 	{
 		internal static readonly List<string> shown = new List<string>();
-		internal static string clicked;
+		internal static string clicked, typed;
 		public static bool Button(Rect position, string text) { shown.Add(text); return text == clicked; }
 		public static void Box(Rect position, string text) { shown.Add(text); }
-		public static string TextField(Rect position, string text) { shown.Add(text); return text; }
+		public static string TextField(Rect position, string text) { shown.Add(text); return typed ?? text; }
 	}
 
 	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
