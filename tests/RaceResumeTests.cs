@@ -26,6 +26,16 @@ public class RaceResumeTests
 		Assert.Contains("GarageCarDisplay(Clone)[1]/Status: For sale\n", second);
 	}
 
+	[Fact]
+	public void SecondStartTakesASaveFromALongerCarListAndPalette()
+	{
+		string data = Game.NewDataFolder(); // the last car index and the Rookie's colour past today's car list and palette
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"SavedLastCar\":\"i:3\",\"car1\":\"s:1;1;1;0;0|0;100;0|0.0|0;0|0.0|0;8;0\"}");
+		string output = Play(BuildPlayer(), data, "tap Menu/Main/Play\ntap Menu/Modes/Anchor/List/ModeDisplay(Clone)/Name\n"
+			+ "tap Menu/Maps/Anchor/List/MapDisplay(Clone)/Name\nquit\n");
+		Assert.Contains("Menu/CarDetails/CarPick/Name: Rookie\n", output);
+	}
+
 	/// <summary>Builds the example once into a lasting folder (later builds are incremental), one test run at a time.</summary>
 	static string BuildPlayer([CallerFilePath] string here = "")
 	{

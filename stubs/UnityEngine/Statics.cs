@@ -89,6 +89,7 @@ namespace UnityEngine
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
 			return File.Exists(file) ? cache[path] = Layout.Load(file, false)[0] : null;
 		}
+		public static Object Load(string path, Type systemTypeInstance) { Object o = Load(path); return systemTypeInstance.IsInstanceOfType(o) ? o : null; }
 		public static void UnloadAsset(Object assetToUnload) { foreach (var p in new List<KeyValuePair<string, Object>>(cache)) if (p.Value == assetToUnload) cache.Remove(p.Key); }
 	}
 

@@ -39,7 +39,7 @@ public class PositionDisplay : MonoBehaviour
     {
         if (currentTime < time)
         {
-            transform.localScale = baseScale * easeInSine(fromScale.x, baseScale.x, currentTime / time);
+            transform.localScale = baseScale * easeInSine(1.5f, 1f, currentTime / time);
             
             currentTime += Time.deltaTime;
         }

@@ -44,7 +44,7 @@ public static class SpeedCalcHelper {
 	}
 
 	static float GetFactor(float[] factorTable, float inputVal) {
-		int upperLimitIndex = factorTable.Length - 2;
+		int upperLimitIndex = factorTable.Length;
 
 		for (int i = 0; i < factorTable.Length / 2; i++) {
 			if (factorTable[i * 2] > inputVal) {
@@ -57,7 +57,7 @@ public static class SpeedCalcHelper {
 			return factorTable[1];
 		}
 
-		if (upperLimitIndex == factorTable.Length - 2) {
+		if (upperLimitIndex == factorTable.Length) {
 			return factorTable[factorTable.Length - 1];
 		}
 

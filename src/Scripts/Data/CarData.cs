@@ -346,7 +346,7 @@ public class CarData : MonoBehaviour
                 dtData.Load(parts[6], saveVersion);
                 nitroData.Load(parts[7], saveVersion);
 
-                playerColorIndex = Mathf.Clamp(int.Parse(parts[8]), 0, colors.Length);
+                playerColorIndex = Mathf.Clamp(int.Parse(parts[8]), 0, colors.Length - 1);
 
                 if (parts.Length > 9)
                 {
@@ -390,7 +390,7 @@ public class CarData : MonoBehaviour
 
     private void CheckUpgrades()
     {
-        bool wasAnyUpgradeFinished = hitPoints.IsUpgradeFinishPending() || dtData.CheckUpgrades() || nitroData.CheckUpgrades();
+        bool wasAnyUpgradeFinished = hitPoints.IsUpgradeFinishPending() | dtData.CheckUpgrades() | nitroData.CheckUpgrades();
 
         if (hitPoints.IsUpgradeFinishPending())
         {

@@ -15,11 +15,12 @@ public class ChapterDataManager : MonoBehaviour
 
     public void Init()
     {
-        defaultChapterIndex = Mathf.Clamp(PlayerPrefs.GetInt(prefsKey, 0), -1, 0);
+        defaultChapterIndex = Mathf.Clamp(PlayerPrefs.GetInt(prefsKey, 0), -1, chapters.Length - 1);
 
         foreach (var item in chapters)
         {
             item.Init();
+            chaptersByID[item.id] = item;
         }
     }
 

@@ -61,7 +61,7 @@ public class DataProperty : IAppendable
     {
         get
         {
-            return levelValues[Mathf.Clamp(currLevel + 1, 0, levelValues.Length)];
+            return levelValues[Mathf.Clamp(currLevel + 1, 0, levelValues.Length - 1)];
         }
     }
 
@@ -69,7 +69,7 @@ public class DataProperty : IAppendable
     {
         get
         {
-            return RoundToCentesimal(levelValues[Mathf.Clamp(currLevel + 1, 0, levelValues.Length)] / Factor);
+            return RoundToCentesimal(levelValues[Mathf.Clamp(currLevel + 1, 0, levelValues.Length - 1)] / Factor);
         }
     }
 
@@ -93,7 +93,7 @@ public class DataProperty : IAppendable
     {
         get
         {
-            return levelCosts[Mathf.Clamp(currLevel + 1, 0, levelCosts.Length)];
+            return levelCosts[Mathf.Clamp(currLevel + 1, 0, levelCosts.Length - 1)];
         }
     }
 
@@ -109,7 +109,7 @@ public class DataProperty : IAppendable
     {
         get
         {
-            return levelUpgradeTimes[Mathf.Clamp(currLevel + 1, 0, levelUpgradeTimes.Length)];
+            return levelUpgradeTimes[Mathf.Clamp(currLevel + 1, 0, levelUpgradeTimes.Length - 1)];
         }
     }
 

@@ -30,7 +30,7 @@ public class CarDetailsLock : MonoBehaviour {
 		}
 
 		if(upgradeSecondsToGo > 0) {
-			if(repairSecondsToGo > 0) {
+			if(text != string.Empty) {
 				text += " , Upgrading: " + Helper.SecondsToTimeString(upgradeSecondsToGo);
 			}
 			else {

@@ -6,6 +6,7 @@ public class MenuCarShowcaseRotatorButton : Touchable
 	public CarDetailsPane detailsPane;
 	
 	private Vector2 lastInput;
+	private Vector2 totalDelta;
 	
 	private float pressedTime;
 	private bool hasLeftDeadzone;
@@ -26,6 +27,7 @@ public class MenuCarShowcaseRotatorButton : Touchable
 		lastInput = Input.mousePosition;
 		pressedTime = Time.time;
 		hasLeftDeadzone = false;
+		totalDelta = Vector2.zero;
 	}
 	
 	public override void OnTouchDrag()
@@ -34,8 +36,9 @@ public class MenuCarShowcaseRotatorButton : Touchable
 		lastInput = Input.mousePosition;
 		Vector2 normalizedDelta = new Vector2(deltaInput.x / Screen.width, deltaInput.y / Screen.height);
 		showcase.Rotate(normalizedDelta);
+		totalDelta += normalizedDelta;
 		
-		if(!hasLeftDeadzone && Vector2.SqrMagnitude(normalizedDelta) > deadzoneLength)
+		if(!hasLeftDeadzone && Vector2.SqrMagnitude(totalDelta) > deadzoneLength)
 		{
 			hasLeftDeadzone = true;
 		}

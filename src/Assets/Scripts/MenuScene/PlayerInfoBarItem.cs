@@ -27,7 +27,7 @@ public class PlayerInfoBarItem : MonoBehaviour {
     }
 
     public void SetAnimated(int newVal) {
-        if(val != newVal) {
+        if(val != newVal || nextVal != newVal) {
             animProgress = 0;
             nextVal = newVal;
             prevVal = val;

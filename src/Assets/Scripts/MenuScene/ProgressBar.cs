@@ -54,6 +54,7 @@ public class ProgressBar : MonoBehaviour {
     public void StopAnimation(bool forced = false) {
         if(enabled || forced) {
             val = Mathf.Repeat(nextVal, 1f);
+            lastFrameVal = val;
             enabled = false;
             Refresh();
         }

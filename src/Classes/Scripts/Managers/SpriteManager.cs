@@ -118,7 +118,7 @@ public class SpriteManager : MonoBehaviour
 
         if (!string.IsNullOrEmpty(spritePath))
         {
-            Object resourceSprite = Resources.Load(spritePath);
+            Object resourceSprite = Resources.Load(spritePath, typeof(Sprite));
 
             if (resourceSprite != null)
             {

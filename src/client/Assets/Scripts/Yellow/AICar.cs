@@ -16,7 +16,7 @@ public class AICar : MonoBehaviour {
     private Transform centerRayPoint;
     private Transform centralPoint;
 
-    private int opponentsLayer = 1 << LayerMask.NameToLayer("Car");
+    private int opponentsLayer;
 
     private float aiNitroFactor;
 
@@ -66,6 +66,7 @@ public class AICar : MonoBehaviour {
 
     void Awake() {
         tf = transform;
+        opponentsLayer = 1 << LayerMask.NameToLayer("Car");
     }
 
     void Start() {
@@ -186,7 +187,7 @@ public class AICar : MonoBehaviour {
             if(rightHit.transform != tf) {
                 Vector3 rightRay = (rightHit.transform.position - tfPos).normalized;
                 sideCollision = IsTooCloseToBound(rightHit, rightRay);
-                if(IsOpponentFaster(rightHit)) {
+                if(!isObstacle && IsOpponentFaster(rightHit)) {
                     isObstacle = false;
                 } else {
                     isObstacle = true;
@@ -201,7 +202,7 @@ public class AICar : MonoBehaviour {
             if(leftHitPoint.transform != tf) {
                 Vector3 leftRay = (leftHitPoint.transform.position - tfPos).normalized;
                 sideCollision = IsTooCloseToBound(leftHitPoint, leftRay);
-                if(IsOpponentFaster(leftHitPoint)) {
+                if(!isObstacle && IsOpponentFaster(leftHitPoint)) {
                     isObstacle = false;
                 } else {
                     isObstacle = true;
@@ -214,7 +215,7 @@ public class AICar : MonoBehaviour {
             if(rightHitPoint.transform != tf) {
                 Vector3 rightRay = (rightHitPoint.transform.position - tfPos).normalized;
                 sideCollision = IsTooCloseToBound(rightHitPoint, rightRay);
-                if(IsOpponentFaster(rightHitPoint)) {
+                if(!isObstacle && IsOpponentFaster(rightHitPoint)) {
                     isObstacle = false;
                 } else {
                     isObstacle = true;
@@ -372,13 +373,14 @@ public class AICar : MonoBehaviour {
         int tempSpeedLimit;
 
         int index = limitPosIndex + 3 * (currLimitIndex - 1);
+        currMaxSpeed = speedLimitsArray[index];
         tempSpeedLimit = (int)(speedLimitsArray[index] * aiSkillModifier);      
 
         if(isSlow) {
             tempSpeedLimit = slowSpeed;
             SetMaxSpeed(tempSpeedLimit);
         } else {
-            SetMaxSpeed(baseMaxSpeed * aiSkillMaxSpeedFactor);
+            SetMaxSpeed(Mathf.Min(tempSpeedLimit, baseMaxSpeed * aiSkillMaxSpeedFactor));
         }
 
         outputThrottle = aiSkillThrottleFactor;

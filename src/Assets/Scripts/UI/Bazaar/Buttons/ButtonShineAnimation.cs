@@ -18,7 +18,8 @@ public class ButtonShineAnimation : MonoBehaviour
     {
         if (!gameObject.activeInHierarchy) return;
 
-        matBefore = display.sharedMaterial;
+        if (enabled) Destroy(mat);
+        else matBefore = display.sharedMaterial;
         
 		mat = new Material(ProjectMaterials.spriteShine);
 
@@ -53,5 +54,6 @@ public class ButtonShineAnimation : MonoBehaviour
     {
         enabled = false;
 		display.material = matBefore;
+		Destroy(mat);
     }
 }
