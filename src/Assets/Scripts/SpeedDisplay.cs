@@ -21,7 +21,7 @@ public class SpeedDisplay : MonoBehaviour
 
     public void Refresh()
     {
-        int speed = isKMUnit ? (int)(target.GetDisplaySpeed() * 2) : (int)(target.GetDisplaySpeed() * 2 / 1.609f);
+        int speed = isKMUnit ? (int)(target.GetDisplaySpeed() * GameConst.displaySpeedFactor) : (int)(target.GetDisplaySpeed() * GameConst.displaySpeedFactor / 1.609f);
         display.text = speed.ToString();
     }
 }

@@ -17,11 +17,11 @@ public struct DrivetrainParams
         // Para saber a velocidade atual, tem que usar a propriedade currentKPH ou currentMS.
         // Logo, é necessario achar um M para que maxSpeed e velocidade de acordo com a visual esquerda
         // ------------  muito importante  ------------
-        this.maxSpeed = maxSpeed * 0.2f / 2 * 1.05f;
+        this.maxSpeed = maxSpeed * GameConst.KM2Units / GameConst.dataSpeedFactor * GameConst.dataDrivetrainSpeedFactor;
 
         // O preenchimento do accelTime dos prefabs reflete seu tempo de 0 a 100 km/h.
         // convertendo o valor vindo de accelTime (em segundos) para accelPower
-        this.accelPower = 20f / accelTime;
+        this.accelPower = GameConst.KMH100 / accelTime;
 
         this.revPower = revPower;
         this.brakePower = brakePower;

@@ -13,7 +13,7 @@ public struct NitroParams
         // A maxSpeed dos prefabs NÃO condiz com a velocidade real do carro!
         // Para saber a velocidade atual, tem que usar a propriedade currentKPH ou currentMS.
         // Logo, é necessario achar um M para que maxSpeed e velocidade de acordo com a visual esquerda
-        this.maxSpeed = maxSpeed * 0.2f / 2 * 1.1f;
+        this.maxSpeed = maxSpeed * GameConst.KM2Units / GameConst.dataSpeedFactor * GameConst.dataNitroSpeedFactor;
         this.tanks = tanks;
         this.timePerTank = timePerTank;
     }

@@ -28,9 +28,9 @@ public class Drivetrain : MonoBehaviour {
         currentLimit = limit;
     }
 
-    // Undoes the 0.2f / 2 of DrivetrainParams.maxSpeed
+    // Undoes the KM2Units of DrivetrainParams.maxSpeed; SpeedDisplay undoes its dataSpeedFactor
     public float GetDisplaySpeed() {
-        return velo * 5f;
+        return velo * GameConst.Units2KM;
     }
 
     public void Drive(float throttle, float brake, float steer) {
