@@ -51,7 +51,7 @@ public class MenuCarShowcase : MonoBehaviour
 	{
 		if(!initialized)
 		{
-			float adjustAmount = Mathf.Lerp(Device.ScreenAspectRaw / 1.7777777777777f, 1.0f, 0.3f);
+			float adjustAmount = Mathf.Lerp(Device.ScreenAspectRaw / (Device.TargetScreenWidthHalf / Device.TargetScreenHeightHalf), 1.0f, 0.3f);
 			
 			foreach(Transform carTransform in transform)
 			{

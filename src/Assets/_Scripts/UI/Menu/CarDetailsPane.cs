@@ -32,7 +32,7 @@ public class CarDetailsPane : Pane {
 	public override void Init(){
 		base.Init ();
 		newCarLabel.Init();
-		initialLeftPanePosition = leftPane.transform.position.x+1.7777778F-Device.UIRange;
+		initialLeftPanePosition = leftPane.transform.position.x+Device.TargetScreenWidthHalf-Device.UIRange;
 	}
 
 	public void LoadCarDetails(CarData data){
