@@ -43,14 +43,14 @@ public class Pool : MonoBehaviour
 	public virtual T GetItem<T>(int slot = 0) where T : PoolItem
 	{
 		if (poolItems.Count <= slot)
-			return (T)((object)null);
+			return null;
 		return poolItems.Pop(slot) as T;
 	}
 	
 	public virtual T PeekItem<T>(int slot = 0) where T : PoolItem
 	{
 		if (poolItems.Count <= slot)
-			return (T)((object)null);
+			return null;
 		return poolItems[slot] as T;
 	}
 	

@@ -96,13 +96,13 @@ public static class Helper
 		string returnString = string.Empty;
 		int seconds = secs;
 
-		int hours =  seconds/(int)(3600);
+		int hours =  seconds/3600;
 		if(hours>0) {
 			returnString = returnString + hours +"h";
 			seconds-=hours*3600;
 		}
 		
-		int minutes = seconds/(int)(60);
+		int minutes = seconds/60;
 		if(minutes>0) {
 			returnString = returnString + minutes + "m";
 			seconds-=minutes*60;

@@ -10,7 +10,7 @@ public class MenuCarShowcaseRotatorButton : Touchable
 	
 	private float pressedTime;
 	private bool hasLeftDeadzone;
-	private float deadzoneLength = (10);
+	private float deadzoneLength = 10;
 
 	void Awake()
 	{

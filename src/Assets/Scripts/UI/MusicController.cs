@@ -52,7 +52,7 @@ public class MusicController : MonoBehaviour
         source.clip = musicClips[playlist[currentPlaylistTrack]];
         source.Play();
 
-        this.Reinvoke(new MonoBehExtensions.Task(PlayNext), source.clip.length + 1);
+        this.Reinvoke(PlayNext, source.clip.length + 1);
     }
 
     public void PlayNext()

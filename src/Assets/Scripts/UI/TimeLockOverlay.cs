@@ -26,7 +26,7 @@ public class TimeLockOverlay : LockOverlay
         Refresh();
 
         if (IsInvoking()) CancelInvoke();
-        this.InvokeRepeating(new MonoBehExtensions.Task(Refresh), 1f, 1f);
+        this.InvokeRepeating(Refresh, 1f, 1f);
     }
 
     void Refresh()
