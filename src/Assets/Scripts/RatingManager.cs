@@ -20,9 +20,7 @@ public static class RatingManager {
     }
 
     static bool Show() {
-        bool shown = false;
-        shown = RatingAndroid.Show();
-        return shown;
+        return RatingAndroid.Show();
         
     }
     

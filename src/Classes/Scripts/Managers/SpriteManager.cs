@@ -137,9 +137,7 @@ public class SpriteManager : MonoBehaviour
 
     public Sprite GetCarSprite(CarModel carModel)
     {
-        Sprite spriteToReturn = defaultSprite;
-
-        return spriteToReturn;
+        return defaultSprite;
     }
 
     private Sprite GetDefaultSpriteClone()
