@@ -17,7 +17,7 @@ public class InstancePool : Pool
 		poolItems.Capacity = size;
 		prefabCount = prefabs.Length;
 		
-		for (int i = poolItems.Count; i < size; i = i + 1)
+		for (int i = poolItems.Count; i < size; i++)
 			CreateItem();
 		
 		InitItems();
@@ -36,7 +36,7 @@ public class InstancePool : Pool
 		poolItem.Init(this);
 		poolItems.Add(poolItem);
 		item.transform.parent = anchor;
-		spawnedPrefabNum = spawnedPrefabNum + 1;
+		spawnedPrefabNum++;
 		
 		if (spawnedPrefabNum >= prefabCount)
 			spawnedPrefabNum = 0;

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class UIFloatingElement : MonoBehaviour
 {
-	public UIFloatingElement.UIFloatSide side;
-	public UIFloatingElement.UIFloatType type;
+	public UIFloatSide side;
+	public UIFloatType type;
 	private float designLimit = 1.7777f;
 	
 	private void Awake()
@@ -15,9 +15,9 @@ public class UIFloatingElement : MonoBehaviour
 	{
 		Vector3 newLocalPosition = transform.localPosition;
 		
-		if (type == UIFloatingElement.UIFloatType.Relative)
+		if (type == UIFloatType.Relative)
 		{
-			int divider = side == UIFloatingElement.UIFloatSide.Left ? -1 : 1;
+			int divider = side == UIFloatSide.Left ? -1 : 1;
 			float maxOffset = Device.UIRange * divider;
 			newLocalPosition.x = transform.localPosition.x - designLimit * divider + maxOffset;
 		}

@@ -290,8 +290,7 @@ public class AICar : MonoBehaviour {
     }
 
     private float OpponentHorizontalDif(RaycastHit oponentHit) {
-        float dist = oponentHit.transform.position.z - tf.position.z;
-        return dist;
+        return oponentHit.transform.position.z - tf.position.z;
     }
 
     private bool IsOpponentFaster(RaycastHit oponentHit) {
@@ -357,7 +356,7 @@ public class AICar : MonoBehaviour {
         distFromPath = Mathf.Clamp((dt.velo/20), 9, 20);
 
         if(targetPos.magnitude <= distFromPath && dt.velo>0.02f) { 
-            currentPathObj = currentPathObj + 1;
+            currentPathObj++;
 
             if(currentPathObj >= path.Length)
                 currentPathObj = 2;
