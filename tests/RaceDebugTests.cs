@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 19: the MenuMock debug scene, its debug race and the other debug overlays.</summary>
+/// <summary>The MenuMock debug scene, its debug race and the other debug overlays.</summary>
 public class RaceDebugTests : RaceTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15-17: the race loading screen, the race itself and each mode to its end, reached from the menu.</summary>
+/// <summary>The race loading screen, the race itself and each mode to its end, reached from the menu.</summary>
 public class RaceFlowTests : RaceTest
 {
 	[Theory]

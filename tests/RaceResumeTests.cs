@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using Xunit;
 
-/// <summary>Job 20: a second start of the built player, a new process on the same data folder, resumes the saved game.
+/// <summary>A second start of the built player, a new process on the same data folder, resumes the saved game.
 /// The player runs in real time, so its sessions stay short: a race's saved results are tested in-process.</summary>
 public class RaceResumeTests
 {
