@@ -38,17 +38,17 @@ static class Program
 					break;
 				case "hold":
 				case "swipe":
-					if (words.Length < (parts[0] == "hold" ? 2 : 3) || !float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) goto default;
+					if (words.Length < (parts[0] == "hold" ? 2 : 3) || !TryNumber(words[words.Length - 1], out number)) goto default;
 					if (Host.Find(words[0]) == null) { Console.WriteLine("no object " + words[0]); continue; }
 					// as SwipeControl reads them: down brakes (its screen point rises), up fires a nitro tank (it falls)
 					float rise = parts[0] == "hold" ? 0f : words[1] == "down" ? 0.5f : -0.5f;
 					Host.Hold(words[0], number, rise);
 					break;
-				case "tilt": if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) goto default; Host.SetTilt(new Vector3(number, 0, 0)); break;
+				case "tilt": if (!TryNumber(arg, out number)) goto default; Host.SetTilt(new Vector3(number, 0, 0)); break;
 				case "offline": Host.SetConnected(false); break;
 				case "online": Host.SetConnected(true); break;
 				case "back": Host.PressEscape(); break;
-				case "wait": if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) goto default; Host.RunSeconds(number); break;
+				case "wait": if (!TryNumber(arg, out number)) goto default; Host.RunSeconds(number); break;
 				case "gui": Host.ClickGui(arg); break;
 				case "type": Host.Type(arg); break;
 				case "quit": return;
@@ -58,5 +58,10 @@ static class Program
 			Console.WriteLine("--");
 			Console.WriteLine(Host.ScreenText());
 		}
+	}
+
+	static bool TryNumber(string text, out float number)
+	{
+		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 	}
 }
